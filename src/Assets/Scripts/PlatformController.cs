@@ -20,7 +20,7 @@ public class PlatformController : MonoBehaviour
             velocity.y = AddJumpForce;
             HeroRb.velocity = velocity;
             JumpSound.Play();
-            if(!collision.collider.CompareTag("MainPlatform"))
+            if(!CompareTag("MainPlatform"))
             {
                 StartCoroutine("platformtimer");
                 StartCoroutine("platformdestroyer");

@@ -36,7 +36,6 @@ public class SpawnPlatform : MonoBehaviour
             {
                 Instantiate(platforms[1], spawnPosition, Quaternion.identity);
             }
-            StartCoroutine("SpawnerTimer");
         }
     }
     IEnumerator SpawnerTimer()
