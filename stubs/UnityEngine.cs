@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine: what the scripts call, and a plain player loop.
+// A stand-in for the Unity engine: what the scripts call, and a player loop.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,8 +15,7 @@ public class GameObject : Component
 
     public GameObject(string tag, params Component[] parts)
     {
-        (this.tag, gameObject) = (tag, this);
-        components = [.. parts];
+        (this.tag, gameObject, components) = (tag, this, [.. parts]);
         components.ForEach(c => c.gameObject = this);
         PlayerLoop.objects.Add(this);
     }

@@ -17,6 +17,7 @@ public class GameTests
     {
         Load();
         Assert.Contains("hero (1.18", Do("start 10") + Do("right 10"));
+        Assert.Equal(-0.2f, Body.localScale.x);
         Body.position.x = 2.3f;
         Assert.Contains("hero (-2.32", Do("left"));
         Assert.Equal(0.2f, Body.localScale.x);
