@@ -28,12 +28,9 @@ public static class Game
     {
         var hero = new GameObject("Hero", Box(0.5f, 0.2f, 0.2f), new Rigidbody2D(), new Collider2D(), new AudioSource(), Hero = new());
         (Hero.StartButton, Hero.gameoverbutton, Hero.ExitButton) = (Button(true), Button(false), Button(false).gameObject);
-        foreach (var (field, text) in new[] { ("ScoreText", ScoreText), ("HighScoreText", HighScoreText) })
-        {
-            typeof(HeroController).GetField(field, Instance | NonPublic).SetValue(Hero, text);
-        }
+        Array.ForEach([("ScoreText", ScoreText), ("HighScoreText", HighScoreText)], f => typeof(HeroController).GetField(f.Item1, Instance | NonPublic).SetValue(Hero, f.Item2));
         Platform("MainPlatform", 5, 10);
-        GameObject[] prefabs = [Platform("", 0.8f, 10), Platform("", 0.8f, 15)];
+        GameObject[] prefabs = [Platform("", 1, 10), Platform("", 1, 15)];
         PlayerLoop.objects.RemoveAll(prefabs.Contains);
         new GameObject("", new Transform(), new BackGroundFollower { Hero = hero });
         new GameObject("", new Transform(), new SpawnPlatform { platforms = prefabs });

@@ -33,8 +33,8 @@ public class Component
 
     public static void Destroy(GameObject obj) => PlayerLoop.objects.Remove(obj);
 
-    public static void Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
-        new GameObject(original.tag, [.. original.components.Select(c => (Component)c.MemberwiseClone())]).transform.position = position;
+    public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) =>
+        new(original.tag, [.. original.components.Select(c => (Component)c.MemberwiseClone())]) { transform = { position = position } };
 }
 
 public class Transform : Component
@@ -77,7 +77,7 @@ public static class PlayerLoop
 
     public static void Frame(float seconds)
     {
-        var step = Time.deltaTime = seconds * Time.timeScale;
+        var step = seconds * Time.timeScale;
         Time.time += step;
         var behaviours = objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
         behaviours.Where(started.Add).ToList().ForEach(b => b.Send("Start"));
@@ -104,7 +104,7 @@ public static class PlayerLoop
 
     static bool Overlap(Transform a, Transform b) =>
         Math.Abs(a.position.x - b.position.x) * 2 < Math.Abs(a.localScale.x) + Math.Abs(b.localScale.x) &&
-        Math.Abs(a.position.y - b.position.y) * 2 < Math.Abs(a.localScale.y) + Math.Abs(b.localScale.y);
+        Math.Abs(a.position.y - b.position.y) * 2 < a.localScale.y + b.localScale.y;
 
     static void Enter(GameObject self, GameObject other)
     {
@@ -128,7 +128,7 @@ public struct Vector2(float x, float y)
 public struct Vector3(float x, float y, float z) { public float x = x, y = y, z = z; }
 public struct Quaternion { public static Quaternion identity; }
 public enum KeyCode { None, Escape }
-public static class Time { public static float timeScale = 1, deltaTime, time; }
+public static class Time { public static float timeScale = 1, time; }
 
 public static class Input
 {

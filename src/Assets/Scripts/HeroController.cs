@@ -38,7 +38,7 @@ public class HeroController : MonoBehaviour
         if(IsGameActive)
         {
             HorizontalMovement = Input.GetAxis("Horizontal");
-            HeroRb.velocity = new Vector2(HorizontalMovement*SpeedMove*Time.deltaTime, HeroRb.velocity.y);
+            HeroRb.velocity = new Vector2(HorizontalMovement*SpeedMove/60, HeroRb.velocity.y);
             Vector2 Scale = transform.localScale;
             Vector2 HeroPosition = transform.localPosition;
             if(HorizontalMovement > 0)
@@ -68,7 +68,7 @@ public class HeroController : MonoBehaviour
 
                     PlayerPrefs.SetInt(highScoreKey, roundedScore);
                     PlayerPrefs.Save();
-                    HighScoreText.text = highScoreKey;
+                    HighScoreText.text = roundedScore.ToString();
                 }
             }
             if(transform.position.y+10 < Score)
@@ -78,7 +78,7 @@ public class HeroController : MonoBehaviour
                 GameOverSound.Play();
                 Time.timeScale = 0f;
             }
-            if(Score>50)
+            else if(Score>50)
             {
                 Time.timeScale = 1.1f;
                 SpeedMove = 450f;

@@ -27,15 +27,15 @@ public class SpawnPlatform : MonoBehaviour
             localScale.y = 0.1f;
             spawnPosition.y += Random.Range(minY, maxY);
             spawnPosition.x = Random.Range(-levelWidth, levelWidth);
-            PlatformTrans.localScale = localScale;
             if(Random.Range(0, 10)>=1)
             {
-                Instantiate(platforms[0], spawnPosition, Quaternion.identity);
+                PlatformTrans = Instantiate(platforms[0], spawnPosition, Quaternion.identity).transform;
             }
             else
             {
-                Instantiate(platforms[1], spawnPosition, Quaternion.identity);
+                PlatformTrans = Instantiate(platforms[1], spawnPosition, Quaternion.identity).transform;
             }
+            PlatformTrans.localScale = localScale;
         }
     }
     IEnumerator SpawnerTimer()
