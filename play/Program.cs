@@ -28,7 +28,10 @@ public static class Game
     {
         var hero = new GameObject("Hero", Box(0.5f, 0.2f, 0.2f), new Rigidbody2D(), new Collider2D(), new AudioSource(), Hero = new());
         (Hero.StartButton, Hero.gameoverbutton, Hero.ExitButton) = (Button(true), Button(false), Button(false).gameObject);
-        Array.ForEach([("ScoreText", ScoreText), ("HighScoreText", HighScoreText)], f => typeof(HeroController).GetField(f.Item1, Instance | NonPublic).SetValue(Hero, f.Item2));
+        foreach (var (field, text) in new[] { ("ScoreText", ScoreText), ("HighScoreText", HighScoreText) })
+        {
+            typeof(HeroController).GetField(field, Instance | NonPublic).SetValue(Hero, text);
+        }
         Platform("MainPlatform", 5, 10);
         GameObject[] prefabs = [Platform("", 1, 10), Platform("", 1, 15)];
         PlayerLoop.objects.RemoveAll(prefabs.Contains);

@@ -20,7 +20,6 @@ public class SpawnPlatform : MonoBehaviour
     {
         Vector3 spawnPosition = new Vector3();
         Vector2 localScale = new Vector2();
-        PlatformTrans = GetComponent<Transform>();
         for (int i = 0; i <= numberOfPlatforms; i++)
         {
             localScale.x = Random.Range(0.5f, 1f);
