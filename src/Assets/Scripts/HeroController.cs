@@ -9,7 +9,6 @@ public class HeroController : MonoBehaviour
     private Rigidbody2D HeroRb;
     private float HorizontalMovement;
     public AudioSource GameOverSound;
-    private int CollisionCount;
     private float Score;
     public Button gameoverbutton, StartButton;
     public GameObject ExitButton;
