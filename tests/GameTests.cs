@@ -46,7 +46,8 @@ public class GameTests
         Assert.Equal(1, Plays(main));
         Assert.Equal(Body.position.y, objects.Single(g => g.GetComponent<BackGroundFollower>() != null).transform.position.y, 0.2f);
         var heights = Platforms().Select(g => g.transform.position.y).Prepend(0).ToArray();
-        Assert.Equal(501, heights.Zip(heights.Skip(1)).Count(h => h.Second - h.First is > 1.2199f and < 1.6001f));
+        Assert.All(heights.Zip(heights.Skip(1)), h => Assert.InRange(h.Second - h.First, 1.2199f, 1.6001f));
+        Assert.Equal(502, heights.Length);
         Assert.Equal(0.5f, Platforms().Min(g => g.transform.localScale.x), 0.02f);
         GameObject low = Platforms()[0], high = Platforms()[^1];
         foreach (var (platform, above) in new[] { (high, -0.3f), (high, 0.3f), (low, 0.3f) })
